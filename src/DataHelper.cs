@@ -17,6 +17,7 @@ namespace SuchiKumi2Sin
         /// </summary>
         public string[] MakeCombinations(int len, int kaz)
         {
+            this.EXC = "";
             string[] skeys = new string[len];
 
             try
@@ -44,10 +45,11 @@ namespace SuchiKumi2Sin
 
         /// <summary>
         /// Binary text without leading zeros. Negative input gives the 64-bit two's complement
-        /// form. EXC is not cleared on success.
+        /// form.
         /// </summary>
         public string Convert10to2_long(string number)
         {
+            this.EXC = "";
             string sdata = "";
 
             try
@@ -257,8 +259,6 @@ namespace SuchiKumi2Sin
 
             try
             {
-                // Resets EXC at entry because Convert10to2_int does not, so an old message would
-                // otherwise survive a good call.
                 sdata = Convert10to2_int(idat.ToString());
                 sdata = Zero_PlusLeft(sdata, 32);
                 sarr = ByteArrayMake(sdata, 8);
@@ -406,6 +406,7 @@ namespace SuchiKumi2Sin
 
         public string Convert10to2_int(string number)
         {
+            this.EXC = "";
             string sdata = "";
 
             try
@@ -454,17 +455,18 @@ namespace SuchiKumi2Sin
         /// <summary>
         /// Fills the caller's array with the file's bytes from index 0 and returns that same array.
         /// It must be at least as long as the file, for example sized by FileLength; otherwise EXC
-        /// is set, the stream is left open, and only the bytes read so far are kept.
+        /// is set, the stream is closed, and only the bytes read so far are kept.
         /// </summary>
         public int[] ByteReadFile(string pathn, int[] idata)
         {
             this.EXC = "";
             int n = 0;
             int a = 0;
+            System.IO.FileStream fs = null;
 
             try
             {
-                System.IO.FileStream fs =
+                fs =
                     new System.IO.FileStream(pathn, System.IO.FileMode.Open);
                 while ((n = fs.ReadByte()) != -1)
                 {
@@ -476,6 +478,10 @@ namespace SuchiKumi2Sin
             }
             catch (System.Exception e)
             {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
                 EXC = e.Message;
                 return idata;
             }
@@ -489,10 +495,11 @@ namespace SuchiKumi2Sin
             this.EXC = "";
             int n = 0;
             int a = 0;
+            System.IO.FileStream fs = null;
 
             try
             {
-                System.IO.FileStream fs =
+                fs =
                     new System.IO.FileStream(pathn, System.IO.FileMode.Open);
                 while ((n = fs.ReadByte()) != -1)
                 {
@@ -504,6 +511,10 @@ namespace SuchiKumi2Sin
             }
             catch (System.Exception e)
             {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
                 EXC = e.Message;
                 return bdata;
             }
