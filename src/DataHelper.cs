@@ -226,10 +226,9 @@ namespace SuchiKumi2Sin
         public void StringEmptyWrite(string pathn, string sdata)
         {
             EXC = "";
+            System.IO.StreamWriter oout = null;
             try
             {
-                System.IO.StreamWriter oout;
-
                 oout = new System.IO.StreamWriter(pathn, false, System.Text.Encoding.GetEncoding("UTF-8"));
 
                 oout.Write(sdata);
@@ -238,6 +237,17 @@ namespace SuchiKumi2Sin
             }
             catch (System.Exception e)
             {
+                if (oout != null)
+                {
+                    // Close releases the file even when it throws again on the failed flush.
+                    try
+                    {
+                        oout.Close();
+                    }
+                    catch (System.Exception)
+                    {
+                    }
+                }
 
                 this.EXC = e.Message;
 
@@ -467,7 +477,7 @@ namespace SuchiKumi2Sin
             try
             {
                 fs =
-                    new System.IO.FileStream(pathn, System.IO.FileMode.Open);
+                    new System.IO.FileStream(pathn, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 while ((n = fs.ReadByte()) != -1)
                 {
                     idata[a] = n;
@@ -500,7 +510,7 @@ namespace SuchiKumi2Sin
             try
             {
                 fs =
-                    new System.IO.FileStream(pathn, System.IO.FileMode.Open);
+                    new System.IO.FileStream(pathn, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 while ((n = fs.ReadByte()) != -1)
                 {
                     bdata[a] = (byte)n;

@@ -119,6 +119,14 @@ namespace SuchiKumi2Sin.Tests
             Assert.Equal(new[] { 0xEF, 0xBB, 0xBF, 0x41, 0xC3, 0xA9 }, helper.ByteReadFile(path, new int[length]));
             Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, 0x41, 0xC3, 0xA9, 0 }, helper.ByteReadFile(path, new byte[7]));
             Assert.Equal("", helper.EXC);
+
+            using (File.OpenRead(path))
+            {
+                Assert.Equal(new[] { 0xEF, 0xBB, 0xBF, 0x41, 0xC3, 0xA9 }, helper.ByteReadFile(path, new int[length]));
+                Assert.Equal("", helper.EXC);
+                Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, 0x41, 0xC3, 0xA9 }, helper.ByteReadFile(path, new byte[length]));
+                Assert.Equal("", helper.EXC);
+            }
         }
 
         [Fact]
