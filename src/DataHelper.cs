@@ -442,7 +442,7 @@ namespace SuchiKumi2Sin
             {
                 for (int n = 0; n < 4; n++)
                 {
-                    sdata[n] = Convert10to2_int(idat[n].ToString()).ToString();
+                    sdata[n] = Convert10to2_int(idat[n].ToString());
                     sdata[n] = Zero_PlusLeft(sdata[n], 8);
                 }
 
