@@ -22,17 +22,14 @@ namespace SuchiKumi2Sin
 
             try
             {
-                int n1 = 0, n2 = 0, n = 0;
+                int n = 0;
                 for (int p1 = 0; p1 < kaz; p1++)
                 {
                     for (int p2 = 0; p2 < kaz; p2++)
                     {
-                        skeys[n] = n1.ToString() + ","+ n2.ToString();
+                        skeys[n] = p1.ToString() + ","+ p2.ToString();
                         n++;
-                        n2++;
                     }
-                    n1++;
-                    n2 = 0;
                 }
             }
             catch (System.Exception e)
