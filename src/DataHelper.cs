@@ -68,9 +68,7 @@ namespace SuchiKumi2Sin
         public string Zero_PlusLeft(string sdata, int keta)
         {
             this.EXC = "";
-            string sdata2 = sdata;
             string sdata3 = "";
-            string szero = "0";
             int len = sdata.Length;
 
             try
@@ -79,9 +77,9 @@ namespace SuchiKumi2Sin
                 {
                     for (int n = 0; n < keta - len; n++)
                     {
-                        sdata3 = sdata3 + szero;
+                        sdata3 = sdata3 + "0";
                     }
-                    sdata3 = sdata3 + sdata2;
+                    sdata3 = sdata3 + sdata;
                 }
                 else
                 {
